@@ -1,0 +1,4 @@
+namespace WelbeVo.StaffIntranet.Presenters
+{
+    public delegate void LoginPerformedDelegate(object sender, LoginPerformedEventArgs e);
+}

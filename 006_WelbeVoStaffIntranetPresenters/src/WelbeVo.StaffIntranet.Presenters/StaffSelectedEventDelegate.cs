@@ -1,0 +1,4 @@
+namespace WelbeVo.StaffIntranet.Presenters
+{
+    public delegate void StaffSelectedEventDelegate(object sender, StaffSelectedEventArgs e);
+}

@@ -1,0 +1,9 @@
+namespace WelbeVo.StaffIntranet.Presenters
+{
+    using System;
+    
+    public interface IInitializationView<TEventArgs> where TEventArgs : EventArgs
+    {
+        event EventHandler<TEventArgs> Initialize;
+    }
+}

@@ -1,0 +1,7 @@
+namespace WelbeVo.StaffIntranet.Task.Infrastructure.Service
+{
+    public interface IServiceResolver
+    {
+        T Resolve<T>();
+    }
+}

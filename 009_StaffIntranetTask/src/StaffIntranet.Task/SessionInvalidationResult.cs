@@ -1,0 +1,6 @@
+namespace WelbeVo.StaffIntranet.Task {
+    public enum SessionInvalidationResult {
+        Invalidated,
+        NotFound
+    }
+}
