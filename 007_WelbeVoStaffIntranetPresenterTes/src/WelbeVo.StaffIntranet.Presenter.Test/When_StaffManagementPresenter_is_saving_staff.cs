@@ -5,6 +5,7 @@ using WelbeVo.StaffIntranet.Task;
 using NUnit.Framework;
 using Rhino.Mocks;
 using Rhino.Mocks.Constraints;
+using Is = Rhino.Mocks.Constraints.Is;
 using Rhino.Mocks.Interfaces;
 
 namespace WelbeVo.StaffIntranet.Presenter.Test
@@ -95,7 +96,7 @@ namespace WelbeVo.StaffIntranet.Presenter.Test
         {
             var staffPhoto = new StaffPhotoDTO();
             staffPhoto.Data = new byte[] {1, 2, 3};
-            staffPhoto.SaveOption = PhotoSaveOption.ImportImage;
+            staffPhoto.SaveOption = PhotoSaveOption.Update;
 
             return new StaffDTO()
             {
@@ -113,7 +114,7 @@ namespace WelbeVo.StaffIntranet.Presenter.Test
         {
             var staffPhoto = new StaffPhotoDTO();
             staffPhoto.Data = new byte[] { 1, 2, 3 };
-            staffPhoto.SaveOption = PhotoSaveOption.DoNothing;
+            staffPhoto.SaveOption = PhotoSaveOption.Leave;
 
             return new StaffDTO()
             {

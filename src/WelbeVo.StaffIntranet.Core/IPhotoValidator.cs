@@ -1,0 +1,7 @@
+namespace WelbeVo.StaffIntranet.Core
+{
+    public interface IPhotoValidator
+    {
+        DomainObjectValidationResult ValidateAgainst(byte[] photo);
+    }
+}

@@ -1,0 +1,9 @@
+namespace WelbeVo.StaffIntranet.Core
+{
+    public enum StaffPhotoSavingOptions
+    {
+        Update,
+        Leave,
+        Clear
+    }
+}

@@ -1,0 +1,9 @@
+namespace WelbeVo.StaffIntranet.DTO
+{
+    public enum PhotoSaveOption
+    {
+        Update,
+        Leave,
+        Clear
+    }
+}
