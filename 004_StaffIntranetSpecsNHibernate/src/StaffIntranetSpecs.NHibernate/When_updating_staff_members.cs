@@ -23,7 +23,7 @@ namespace WelbeVo.StaffIntranet.Data.NHibernate.Test
 			staff.Location = new Location(1, "iom");
 			staff.Photo = new byte[] {1,2,3};
 			
-			int result = SUT.Update(staff, StaffPhotoSavingOptions.doUpdatephoto);
+			int result = SUT.Update(staff, StaffPhotoSavingOptions.Update);
 			
 			NHSession.Evict(staff);
 			
@@ -39,7 +39,7 @@ namespace WelbeVo.StaffIntranet.Data.NHibernate.Test
 			Staff staff = SUT.FindBy(1);
 			staff.LastName = "Miller";
 			staff.FirstName = "Jeremy";
-			int result = SUT.Update(staff, StaffPhotoSavingOptions.doUpdatephoto);
+			int result = SUT.Update(staff, StaffPhotoSavingOptions.Update);
 			
 			NHSession.Evict(staff);
 			Staff retrievedStaff = NHSession.Load<Staff>( 1 );
@@ -55,7 +55,7 @@ namespace WelbeVo.StaffIntranet.Data.NHibernate.Test
 			IStaffRepository SUT = createSUT();
 			Staff staff = SUT.FindBy(1);
 			staff.Photo = new byte[] {4};
-			int result = SUT.Update(staff, StaffPhotoSavingOptions.dontUpdatePhoto);
+			int result = SUT.Update(staff, StaffPhotoSavingOptions.Leave);
 			
 			NHSession.Evict(staff);
 			Staff retrievedStaff = NHSession.Load<Staff>(1);

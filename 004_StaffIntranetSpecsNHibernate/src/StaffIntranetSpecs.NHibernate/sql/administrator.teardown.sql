@@ -1,0 +1,2 @@
+DELETE FROM loginsession;
+DELETE FROM administrator;
