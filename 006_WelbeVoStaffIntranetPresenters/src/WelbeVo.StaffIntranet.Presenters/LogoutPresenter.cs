@@ -30,11 +30,11 @@ namespace WelbeVo.StaffIntranet.Presenters
             var notification = new NotificationDTO();
             switch (task.InvalidateSessionFor(id))
             {
-                case SessionInvalidationResult.Success:
+                case SessionInvalidationResult.Invalidated:
                     notification.AddInfo("user_logged_out", "Successfully logged out");
                     break;
 
-                case SessionInvalidationResult.Failure:
+                case SessionInvalidationResult.NotFound:
                     notification.AddError("user_not_logged_in", "Not logged in");
                     break;
             }

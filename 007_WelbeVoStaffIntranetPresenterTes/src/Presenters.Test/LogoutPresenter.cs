@@ -64,7 +64,7 @@ namespace WelbeVo.StaffIntranet.Presenters.Test
             using (Record)
             {
                 Expect.Call(mockTask.InvalidateSessionFor(sessionId))
-                    .Return(SessionInvalidationResult.SessionInvalidated);
+                    .Return(SessionInvalidationResult.Invalidated);
             }
 
             // Act
@@ -90,7 +90,7 @@ namespace WelbeVo.StaffIntranet.Presenters.Test
             using (Record)
             {
                 SetupResult.For(mockTask.InvalidateSessionFor(sessionId))
-                    .Return(SessionInvalidationResult.SessionNotFound);
+                    .Return(SessionInvalidationResult.NotFound);
 
                 mockView.Display(null);
                 LastCall.IgnoreArguments()
@@ -124,7 +124,7 @@ namespace WelbeVo.StaffIntranet.Presenters.Test
             using (Record)
             {
                 SetupResult.For(mockTask.InvalidateSessionFor(sessionId))
-                    .Return(SessionInvalidationResult.SessionInvalidated);
+                    .Return(SessionInvalidationResult.Invalidated);
 
                 mockView.Display(null);
                 LastCall.IgnoreArguments()

@@ -457,7 +457,7 @@ namespace WelbeVo.StaffIntranet.Task.Test
             {
                 // act
                 IAuthenticationTask sut = createSUT(repository);
-                Assert.AreEqual(SessionInvalidationResult.SessionNotFound, sut.InvalidateSessionFor(correctSessionId));
+                Assert.AreEqual(SessionInvalidationResult.NotFound, sut.InvalidateSessionFor(correctSessionId));
             }
         }
 

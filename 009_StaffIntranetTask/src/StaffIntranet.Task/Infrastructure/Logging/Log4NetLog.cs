@@ -8,7 +8,7 @@ namespace WelbeVo.StaffIntranet.Task.Infrastructure.Logging {
         private log4net.ILog actualLog;
 
         public Log4NetLog() {
-            XmlConfigurator.Configure(new FileInfo(AppDomain.CurrentDomain.BaseDirectory + @"\bin\task.log.xml"));
+            XmlConfigurator.Configure(new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bin", "task.log.xml")));
             actualLog = LogManager.GetLogger("staff.task.log");
         }
         #region ILog Members

@@ -1,3 +1,4 @@
+using Castle.MicroKernel.Registration;
 using Castle.Windsor;
 using WelbeVo.StaffIntranet.Core;
 using WelbeVo.StaffIntranet.Data.NHibernate;
@@ -17,17 +18,17 @@ namespace WelbeVo.StaffIntranet.Task.Infrastructure.Service
         }
 
         static void WireInPhotoValidator() {
-            container.AddComponent("PhotoValidator", typeof(IPhotoValidator), typeof(PhotoValidator));
+            container.Register(Component.For(typeof(IPhotoValidator)).ImplementedBy(typeof(PhotoValidator)).Named("PhotoValidator"));
         }
 
         void WireInRepositories() {
-            container.AddComponent("StaffRepository", typeof(IStaffRepository), typeof(NHibernateStaffRepository));
-            container.AddComponent("LookupRepository", typeof(ILookupRepository), typeof(NHibernateLookupRepository));
-            container.AddComponent("AdministrationRepository", typeof(IAdministrationRepository), typeof(NHibernateAdministrationRepository));
+            container.Register(Component.For(typeof(IStaffRepository)).ImplementedBy(typeof(NHibernateStaffRepository)).Named("StaffRepository"));
+            container.Register(Component.For(typeof(ILookupRepository)).ImplementedBy(typeof(NHibernateLookupRepository)).Named("LookupRepository"));
+            container.Register(Component.For(typeof(IAdministrationRepository)).ImplementedBy(typeof(NHibernateAdministrationRepository)).Named("AdministrationRepository"));
         }
 
         private void WireInLogging() {
-            container.AddComponent("Log", typeof(ILog), typeof(Log4NetLog));
+            container.Register(Component.For(typeof(ILog)).ImplementedBy(typeof(Log4NetLog)).Named("Log"));
         }
 
         public T Resolve<T>() {
