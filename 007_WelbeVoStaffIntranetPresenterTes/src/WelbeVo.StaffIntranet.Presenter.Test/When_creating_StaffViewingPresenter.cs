@@ -6,6 +6,7 @@ using WelbeVo.StaffIntranet.Task;
 using NUnit.Framework;
 using Rhino.Mocks;
 using Rhino.Mocks.Constraints;
+using Is = Rhino.Mocks.Constraints.Is;
 
 namespace WelbeVo.StaffIntranet.Presenter.Test
 {

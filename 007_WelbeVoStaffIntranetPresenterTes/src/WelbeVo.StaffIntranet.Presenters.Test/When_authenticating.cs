@@ -5,6 +5,7 @@ using WelbeVo.StaffIntranet.Core;
 using NUnit.Framework;
 using Rhino.Mocks;
 using Rhino.Mocks.Constraints;
+using Is = Rhino.Mocks.Constraints.Is;
 using Rhino.Mocks.Interfaces;
 
 namespace WelbeVo.StaffIntranet.Presenters.Test

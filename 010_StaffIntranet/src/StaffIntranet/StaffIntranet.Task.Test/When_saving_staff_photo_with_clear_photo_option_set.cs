@@ -4,6 +4,7 @@ using WelbeVo.StaffIntranet.DTO;
 using NUnit.Framework;
 using Rhino.Mocks;
 using Rhino.Mocks.Constraints;
+using Is = Rhino.Mocks.Constraints.Is;
 
 namespace WelbeVo.StaffIntranet.Task.Test
 {
