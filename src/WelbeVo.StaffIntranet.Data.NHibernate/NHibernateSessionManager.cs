@@ -44,7 +44,9 @@ namespace WelbeVo.StaffIntranet.Data.NHibernate
 
         public ISession GetSession()
         {
-            if (session == null)
+            if (session != null && transaction == null)
+                session.Close();
+            if (session == null || !session.IsOpen)
                 session = sessionFactory.OpenSession();
             return session;
         }

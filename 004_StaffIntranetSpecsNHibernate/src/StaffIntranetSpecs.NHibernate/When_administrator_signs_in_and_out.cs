@@ -1,10 +1,12 @@
 using System;
+using System.Threading;
 using NUnit.Framework;
 using Rhino.Mocks;
 using Rhino.Mocks.Interfaces;
 using WelbeVo.StaffIntranet.DTO;
 using WelbeVo.StaffIntranet.Presenters;
 using WelbeVo.StaffIntranet.Security;
+using WelbeVo.StaffIntranet.Task;
 
 namespace WelbeVo.StaffIntranet.Data.NHibernate.Test
 {
@@ -79,6 +81,18 @@ namespace WelbeVo.StaffIntranet.Data.NHibernate.Test
                 new LogoutPresenter(view).Logout(existingSessionId);
 
             Assert.AreEqual("Successfully logged out", notification.GetInfo("user_logged_out").Message);
+            Assert.IsFalse(new LoginSessionChecker().CheckUsing(existingSessionId));
+        }
+
+        [Test]
+        public void Should_find_login_session_invalid_once_logged_out_on_another_thread()
+        {
+            Assert.IsTrue(new LoginSessionChecker().CheckUsing(existingSessionId));
+
+            Thread logout = new Thread(delegate() { new AuthenticationTask().InvalidateSessionFor(existingSessionId); });
+            logout.Start();
+            logout.Join();
+
             Assert.IsFalse(new LoginSessionChecker().CheckUsing(existingSessionId));
         }
 
