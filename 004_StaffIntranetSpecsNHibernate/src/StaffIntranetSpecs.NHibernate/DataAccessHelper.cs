@@ -54,6 +54,8 @@ namespace WelbeVo.StaffIntranet.Data.NHibernate.Test
 		
 		private void CreateConnection()
 		{
+			if ( connection != null && connection.State != ConnectionState.Closed)
+				return;
             connection = factory.CreateConnection();
 			connection.ConnectionString = connectionString;
 			connection.Open();

@@ -19,7 +19,7 @@ namespace WelbeVo.StaffIntranet.Data.NHibernate.Test
 			staff.MiddleName = "Joe";
 			staff.EmailAddress = "j@foo.com";
 			staff.TelephoneNumber = "0121 549851";
-			staff.TelephoneNumber = "9851";
+			staff.Extension = "9851";
 			staff.Location = new Location(1, "iom");
 			staff.Photo = new byte[] {1,2,3};
 			
@@ -27,7 +27,7 @@ namespace WelbeVo.StaffIntranet.Data.NHibernate.Test
 			
 			NHSession.Evict(staff);
 			
-			Staff retrievedStaff = NHSession.Load<Staff>( result );
+			Staff retrievedStaff = NHSession.Get<Staff>( result );
 			Assert.IsNotNull( retrievedStaff );
 			Assert.AreEqual( result, retrievedStaff.Id );
 		}
