@@ -6,7 +6,7 @@ namespace WelbeVo.StaffIntranet.Task
 {
     public class AbstractTask
     {
-        private object locker = new object();
+        private static object locker = new object();
 
         public AbstractTask()
         {
