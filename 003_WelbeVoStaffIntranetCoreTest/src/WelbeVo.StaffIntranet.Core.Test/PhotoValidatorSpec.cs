@@ -56,7 +56,7 @@ namespace WelbeVo.StaffIntranet.Core.Test
 				imageStream.Seek(0, SeekOrigin.Begin);
 
 				IPhotoValidator photoValidator = new PhotoValidator();
-				DomainObjectValidationResult result = photoValidator.ValidateAgainst(imageStream.GetBuffer());
+				DomainObjectValidationResult result = photoValidator.ValidateAgainst(imageStream.ToArray());
 
 				Assert.IsFalse(result.IsValid);
 				Assert.AreEqual(1, result.Results.Count);
@@ -76,7 +76,7 @@ namespace WelbeVo.StaffIntranet.Core.Test
 				imageStream.Seek(0, SeekOrigin.Begin);
 
 				IPhotoValidator photoValidator = new PhotoValidator();
-				DomainObjectValidationResult result = photoValidator.ValidateAgainst(imageStream.GetBuffer());
+				DomainObjectValidationResult result = photoValidator.ValidateAgainst(imageStream.ToArray());
 
 				Assert.IsFalse(result.IsValid);
 				Assert.AreEqual(1, result.Results.Count);

@@ -24,11 +24,13 @@ namespace WelbeVo.StaffIntranet.Task.Test
             dto.EmailAddress = "joe@foo.com";
             dto.TelephoneNumber = "0114 458444";
             dto.Extension = "8444";
-            Image image = new Bitmap(200, 200);
-            MemoryStream newStream = new MemoryStream();
-            image.Save(newStream, ImageFormat.Jpeg);
-            newStream.Seek(0, SeekOrigin.Begin);
-            dto.Photo.Data = newStream.GetBuffer();
+            using (Image image = new Bitmap(200, 200))
+            using (MemoryStream newStream = new MemoryStream())
+            {
+                image.Save(newStream, ImageFormat.Jpeg);
+                newStream.Seek(0, SeekOrigin.Begin);
+                dto.Photo.Data = newStream.ToArray();
+            }
             return dto;
         }
 
