@@ -62,7 +62,7 @@ namespace StaffIntranet.Example
                     return 0;
                 case "save 9":
                 case "save 10":
-                    if (command == "save 10" && args[9] != "update") break;
+                    if ((command == "save 10") != string.Equals(args[9], "update", StringComparison.OrdinalIgnoreCase)) break;
                     Save(args);
                     return 0;
             }
