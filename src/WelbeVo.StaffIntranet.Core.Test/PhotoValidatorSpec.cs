@@ -14,7 +14,7 @@ namespace WelbeVo.StaffIntranet.Core.Test
 		public void Should_not_perform_any_validation_against_image_for_staff()
 		{
 			byte[] buffer = new byte[]{
-				(byte)1
+				1
 			};
 
 			IPhotoValidator photoValidator = new NullPhotoValidator();
@@ -33,7 +33,7 @@ namespace WelbeVo.StaffIntranet.Core.Test
 		public void Should_return_correct_validation_item_if_image_is_invalid()
 		{
 			byte[] buffer = new byte[]{
-				(byte)1
+				1
 			};
 
 			IPhotoValidator photoValidator = new PhotoValidator();

@@ -105,7 +105,7 @@ namespace WelbeVo.StaffIntranet.Presenters.Test
 
                 Assert.IsTrue(notificationTestSpy.HasErrors);
                 Assert.AreEqual("Not logged in", 
-                    ((StandardMessageDTO)notificationTestSpy.GetError("user_not_logged_in")).Message);
+                    notificationTestSpy.GetError("user_not_logged_in").Message);
             }
         }
 
@@ -139,7 +139,7 @@ namespace WelbeVo.StaffIntranet.Presenters.Test
 
                 Assert.IsTrue(notificationTestSpy.HasInfos);
                 Assert.AreEqual("Successfully logged out",
-                    ((StandardMessageDTO)notificationTestSpy.GetInfo("user_logged_out")).Message);
+                    notificationTestSpy.GetInfo("user_logged_out").Message);
             }
         }
 

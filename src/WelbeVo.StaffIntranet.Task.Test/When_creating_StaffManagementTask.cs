@@ -15,7 +15,7 @@ namespace WelbeVo.StaffIntranet.Task.Test
         [ExpectedException(typeof(ArgumentNullException))]
         public void Should_throw_exception_if_staff_repository_is_null()
         {
-            IStaffManagementTask sut = new StaffManagementTask((IStaffRepository)null);
+            IStaffManagementTask sut = new StaffManagementTask(null);
         }
 
         [Test]

@@ -64,13 +64,13 @@ namespace WelbeVo.StaffIntranet.Task.Test
             Assert.IsTrue(errors.ErrorExists("telephonenumber"));
             Assert.IsTrue(errors.ErrorExists("extension"));
             Assert.AreEqual("firstname cannot be null or left empty",
-                ((StandardMessageDTO) errors.GetError("firstname")).Message);
+                errors.GetError("firstname").Message);
             Assert.AreEqual("lastname cannot be null or left empty",
-                ((StandardMessageDTO) errors.GetError("lastname")).Message);
+                errors.GetError("lastname").Message);
             Assert.AreEqual("telephonenumber cannot be null or left empty",
-                ((StandardMessageDTO) errors.GetError("telephonenumber")).Message);
+                errors.GetError("telephonenumber").Message);
             Assert.AreEqual("extension cannot be null or left empty",
-                ((StandardMessageDTO) errors.GetError("extension")).Message);
+                errors.GetError("extension").Message);
         }
 
         [Test]
@@ -123,8 +123,8 @@ namespace WelbeVo.StaffIntranet.Task.Test
                  sut.SaveChangesUsing(staffDto, out errors);
                  
                  Assert.AreEqual(1, errors.Errors.Count);
-                 Assert.AreEqual("badPhoto", ((StandardMessageDTO)errors.GetError("badPhoto")).Id);
-                 Assert.AreEqual("bad photo", ((StandardMessageDTO)errors.GetError("badPhoto")).Message);
+                 Assert.AreEqual("badPhoto", errors.GetError("badPhoto").Id);
+                 Assert.AreEqual("bad photo", errors.GetError("badPhoto").Message);
              }
         }
     }
