@@ -27,9 +27,7 @@ namespace WelbeVo.StaffIntranet.Data.NHibernate.Test
 			command.CommandText = sql;
 			command.CommandType = CommandType.Text;
 			
-			IDataReader result = command.ExecuteReader();
-			
-        	return result;
+			return command.ExecuteReader();
         }
 
 		#endregion

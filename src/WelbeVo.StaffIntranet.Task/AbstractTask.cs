@@ -19,10 +19,7 @@ namespace WelbeVo.StaffIntranet.Task
             {
                 if (!IoC.Initialized)
                 {
-                    lock (locker)
-                    {
-                        IoC.InitializeWith(new ServiceResolver());
-                    }
+                    IoC.InitializeWith(new ServiceResolver());
                 }
             }
         }

@@ -48,8 +48,7 @@ namespace WelbeVo.StaffIntranet.Task
         }
 
         private Administrator FindAdministrator(Credentials credentials) {           
-            Administrator found = administrationRepository.FindAdministratorUsing(credentials.Username);
-            return found;
+            return administrationRepository.FindAdministratorUsing(credentials.Username);
         }
 
         public bool CheckSessionAgainst(Guid sessionId) {
