@@ -51,9 +51,9 @@ namespace WelbeVo.StaffIntranet.Data.NHibernate.Test
 		[Test]
 		public void Should_return_existing_session_if_exists()
 		{
-			Guid preexistingSessinId = new Guid("E613AC98-9B86-4d06-88CE-55B6B304BEA9");
+			Guid preexistingSessionId = new Guid("E613AC98-9B86-4d06-88CE-55B6B304BEA9");
 			IAdministrationRepository SUT = createSUT();
-			LoginSession session = SUT.FindLoginSessionBy( preexistingSessinId );
+			LoginSession session = SUT.FindLoginSessionBy( preexistingSessionId );
 			
 			Assert.IsNotNull( session );			
 		}
@@ -92,10 +92,10 @@ namespace WelbeVo.StaffIntranet.Data.NHibernate.Test
 		public void Should_use_values_from_passed_session_object()
 		{
 			IAdministrationRepository SUT = createSUT();
-			Guid preexistingSessinId = new Guid("E613AC98-9B86-4d06-88CE-55B6B304BEA9");
+			Guid preexistingSessionId = new Guid("E613AC98-9B86-4d06-88CE-55B6B304BEA9");
 			DateTime expectedDate = new DateTime(2008,3,29,18,00,00);
 			
-			LoginSession session = SUT.FindLoginSessionBy(preexistingSessinId);
+			LoginSession session = SUT.FindLoginSessionBy(preexistingSessionId);
 			
 			Assert.IsNotNull( session );
 			

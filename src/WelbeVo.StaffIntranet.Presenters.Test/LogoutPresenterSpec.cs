@@ -52,7 +52,7 @@ namespace WelbeVo.StaffIntranet.Presenters.Test
     public class When_logging_out : Specification
     {
         [Test]
-        public void Should_ask_task_to_logout_using_correct_sesssion_id()
+        public void Should_ask_task_to_logout_using_correct_session_id()
         {
             // Arrange
             var sessionId = Guid.NewGuid();

@@ -33,8 +33,8 @@ namespace WelbeVo.StaffIntranet.Task.Test.specs {
             Expect.Call(providedStaffRepository.WithPagingFindBy(null, 1, 10, out total)).IgnoreArguments().Return(staffResult);
          }
          using (PlayBack) {
-            IEnumerable<StaffDTO> locations = sut.SearchStaffUsing("lastName", "firstName", 1, 1, 10, out total);
-            foreach(StaffDTO location in locations) {}
+            IEnumerable<StaffDTO> results = sut.SearchStaffUsing("lastName", "firstName", 1, 1, 10, out total);
+            foreach(StaffDTO staff in results) {}
          }
       }
 
@@ -55,8 +55,8 @@ namespace WelbeVo.StaffIntranet.Task.Test.specs {
                   }));
          }
          using (PlayBack) {
-            IEnumerable<StaffDTO> locations = sut.SearchStaffUsing("Bloggs", "Joe", 1, 1, 10, out total);
-            foreach(StaffDTO location in locations) {}
+            IEnumerable<StaffDTO> results = sut.SearchStaffUsing("Bloggs", "Joe", 1, 1, 10, out total);
+            foreach(StaffDTO staff in results) {}
 
             Assert.AreEqual("Bloggs", criteria.LastName);
             Assert.AreEqual("Joe", criteria.FirstName);
