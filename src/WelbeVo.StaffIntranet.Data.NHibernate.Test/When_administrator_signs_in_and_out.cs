@@ -10,7 +10,7 @@ using WelbeVo.StaffIntranet.Task;
 
 namespace WelbeVo.StaffIntranet.Data.NHibernate.Test
 {
-    [TestFixture, Category("Staff intranet jobs spec")]
+    [TestFixture, Category("Staff intranet spec")]
     public class When_administrator_signs_in_and_out : AbstractNHibernateSpec
     {
         private readonly Guid existingSessionId = new Guid("E613AC98-9B86-4d06-88CE-55B6B304BEA9");

@@ -13,7 +13,7 @@ using WelbeVo.StaffIntranet.UI.Binding;
 
 namespace WelbeVo.StaffIntranet.Data.NHibernate.Test
 {
-    [TestFixture, Category("Staff intranet jobs spec")]
+    [TestFixture, Category("Staff intranet spec")]
     public class When_staff_are_searched_viewed_and_saved : AbstractNHibernateSpec
     {
         [Test]
